@@ -149,6 +149,35 @@ public class BRIMENIXConstants {
 
     private static BRIMENIXConstants brimenixConstantObj = new BRIMENIXConstants ();
 
+    /// <summary>
+    /// Runs once, when the shared object is created on first use, so the disc table and the colours
+    /// are filled before anything reads them.
+    /// </summary>
+    private BRIMENIXConstants () {
+        LoadDiscProfiles ();
+    }
+
+    /// <summary>
+    /// One colour a ColorIndex, in its order; Resources/DiscProfiles.txt holds one disc a row with
+    /// ',' between the columns DPVal indexes (0 name, 1 texture name, 5 turn, 7 mass, 8 flight path).
+    /// </summary>
+    private void LoadDiscProfiles () {
+        string[] colors = { "FF0000", "0000FF", "FFFFFF", "FF8000", "00C000", "FF69B4", "800080", "FFFF00" };
+        for (int i = 0; i < colors.Length; i++) {
+            DiscColors [(ColorIndex)i] = colors [i];
+        }
+        TextAsset table = Resources.Load ("DiscProfiles") as TextAsset;
+        foreach (string line in table.text.Split ('\n')) {
+            if (line.Trim ().Length == 0) {
+                continue;
+            }
+            string[] row = line.Trim ().Split (',');
+            DiscProfilesName [discTextureIndex.Count] = row [0];
+            discTextureIndex.Add (row [1]);
+            DiscProfileData [row [1]] = row;
+        }
+    }
+
     public Dictionary<string, string[]> BRIMENIXPlayerInfo = new Dictionary<string, string[]> ();
     public Dictionary<string, string> BRIMENIXCourseInfo = new Dictionary<string, string> ();
     public Dictionary<string, bool> BRIMENIXPlayerReady = new Dictionary<string, bool> ();

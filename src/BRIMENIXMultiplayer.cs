@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using SimpleJSON;
 using System.Linq;
 using System.Globalization;
-using UnityEngine.UI;
 using System;
 
 /// <summary>
@@ -127,6 +126,41 @@ public class BRIMENIXMultiplayer{
 	#endregion
 	//************************************
 	
+	
+	//************************************
+	#region OnRealTimeMessageReceived - another player's message (the service's message-received event)
+	public static void OnRealTimeMessageReceived(string message)
+	{
+		// The sender's row comes in at the InitPlayerInfo slots, then the turn and the state, which
+		// ManageMultiplayerSTATES acts on.
+		JSONNode incoming = JSONNode.LoadFromBase64(message);
+		BRIMENIXConstants.Instance.IncomingMessage = incoming;
+		string senderID = incoming[BRIMENIXConstants.UPDATE][BRIMENIXConstants.ID];
+		if(!string.IsNullOrEmpty(senderID) && !senderID.Equals(BRIMENIXConstants.Instance.NAN))
+		{
+			JSONNode sender = incoming[senderID];
+			string[] row = BRIMENIXConstants.Instance.BRIMENIXPlayerInfo[senderID];
+			row[0] = sender[BRIMENIXConstants.NAME];
+			row[1] = sender[BRIMENIXConstants.TOTAL_PAR_SCORE].AsInt.ToString();
+			row[2] = sender[BRIMENIXConstants.THROW_COUNT].AsInt.ToString();
+			row[3] = sender[BRIMENIXConstants.DISTANCE_TO_BASKET].AsFloat.ToString(CultureInfo.InvariantCulture);
+			row[4] = sender[BRIMENIXConstants.TOTAL_THROW_COUNT].AsInt.ToString();
+			row[5] = sender[BRIMENIXConstants.TAG].AsInt.ToString();
+			row[6] = sender[BRIMENIXConstants.TOTALXP].AsInt.ToString();
+			row[7] = sender[BRIMENIXConstants.STARTXP].AsInt.ToString();
+			row[8] = sender[BRIMENIXConstants.TAG_SELECTED];
+			row[9] = sender[BRIMENIXConstants.PLAYER_ID];
+		}
+		GameBRIMENIX.Instance.sActivePlayerID = incoming[BRIMENIXConstants.GAME][BRIMENIXConstants.ACTIVE_PLAYER_ID];
+		GameBRIMENIX.Instance.TeepadIndex = incoming[BRIMENIXConstants.GAME][BRIMENIXConstants.TEEPAD_INDEX].AsInt;
+		string state = incoming[BRIMENIXConstants.PLAYER][BRIMENIXConstants.STATE];
+		GameBRIMENIX.Instance.throwDiscFLAG = incoming[BRIMENIXConstants.DISC][BRIMENIXConstants.THROW_DISC].AsBool;
+		// An update (the thrower's landing or holed disc) is watched like the throw itself.
+		GameBRIMENIX.Instance.currentPlayerState = state.Equals(BRIMENIXConstants.Instance.STATE_UPDATE) ? BRIMENIXConstants.Instance.STATE_WATCH : state;
+		ManageMultiplayerSTATES();
+	}
+	#endregion
+	//************************************
 	
 	//************************************
 	#region InitPlayerInfo manages BRIMENIXPlayerInfo.
@@ -442,7 +476,7 @@ public class BRIMENIXMultiplayer{
 				
 				BRIMENIXConstants.Instance.OutgoingMessage[BRIMENIXConstants.PLAYER][BRIMENIXConstants.STATE] = BRIMENIXConstants.Instance.STATE_GAMEOVER;
                
-				BRIMENIXGameServices ATRGSERVICES = UnityEngine.Object.FindObjectOfType(typeof(BRIMENIXGameServices)) as BRIMENIXGameServices;
+				GCGameServices ATRGSERVICES = UnityEngine.Object.FindObjectOfType(typeof(GCGameServices)) as GCGameServices;
 				// The host passes true and clients pass false (see the GAMEOVER branch below).
 				ATRGSERVICES.SwapTags(true);
                 SendOutGoingMessageToAll(BRIMENIXConstants.Instance.OutgoingMessage.SaveToBase64());
@@ -522,7 +556,7 @@ public class BRIMENIXMultiplayer{
 		}
 		else if(GameBRIMENIX.Instance.currentPlayerState.Equals(BRIMENIXConstants.Instance.STATE_GAMEOVER) )
 		{
-			BRIMENIXGameServices ATRGSERVICES = UnityEngine.Object.FindObjectOfType(typeof(BRIMENIXGameServices)) as BRIMENIXGameServices;
+			GCGameServices ATRGSERVICES = UnityEngine.Object.FindObjectOfType(typeof(GCGameServices)) as GCGameServices;
 			ATRGSERVICES.SwapTags(false);
 			BRIMENIXUtil.showMPGameOverPanel(false);
 			GameBRIMENIX.Instance.mIsPlayingFLAG = false;

@@ -108,7 +108,7 @@ public class FrisbeeCollisionHandler : MonoBehaviour
 	/// Fills the outgoing message under this player's ID, mirrors the counts into the local player
 	/// table, and sends the whole message encoded in base64.
 	/// </summary>
-	private void SendUpdatedMessageToAll()
+	public static void SendUpdatedMessageToAll()
 	{
 
 		BRIMENIXConstants.Instance.OutgoingMessage[BRIMENIXConstants.GAME][BRIMENIXConstants.TEEPAD_INDEX].AsInt = GameBRIMENIX.Instance.TeepadIndex;

@@ -1,5 +1,7 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
 
 public class GCGameServices:MonoBehaviour
 {
@@ -7,6 +9,10 @@ public class GCGameServices:MonoBehaviour
 	void Start()
 	{
 		Debug.Log ("OnEnable Start called");
+		if(BRIMENIXMultiplayer.gpgManager.IsConnected())
+		{
+			StartCoroutine(RetrieveTagNumber(BRIMENIXMultiplayer.gpgManager.getPlayerDetails().playerID));
+		}
 	}
 
 	void OnEnable()		 
@@ -17,6 +23,34 @@ public class GCGameServices:MonoBehaviour
 	void OnDisable()		 
 	{
 		Debug.Log ("Destroy GCGameServices called");
+	}
+
+	/// <summary>
+	/// At the end of a match the group's tags change hands: players ordered by total par score
+	/// (slot 1, fewer first) take the group's tag numbers (slot 5) in rising order. The host works
+	/// it out and puts it in its game-over message; a client takes it from that message.
+	/// </summary>
+	public void SwapTags(bool isHost)
+	{
+		GameBRIMENIX game = GameBRIMENIX.Instance;
+		Dictionary<string, string[]> rows = BRIMENIXConstants.Instance.BRIMENIXPlayerInfo;
+		string[] ranked = game.participantIDs.OrderBy(id => int.Parse(rows[id][1])).ToArray();
+		int[] tags = ranked.Select(id => int.Parse(rows[id][5])).OrderBy(tag => tag).ToArray();
+		for(int x=0;x<ranked.Length;x++)
+		{
+			string id = ranked[x];
+			int tag = isHost ? tags[x] : BRIMENIXConstants.Instance.IncomingMessage[id][BRIMENIXConstants.TAG].AsInt;
+			rows[id][5] = tag.ToString();
+			game.participantsTags[id] = tag;
+			if(isHost)
+			{
+				BRIMENIXConstants.Instance.OutgoingMessage[id][BRIMENIXConstants.TAG].AsInt = tag;
+			}
+			if(id.Equals(game.sMyID))
+			{
+				game.tagNumber = tag;
+			}
+		}
 	}
 
 	private IEnumerator RetrieveTagNumber(string playerID) 

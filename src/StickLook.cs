@@ -78,6 +78,7 @@ public class StickLook : MonoBehaviour
             // Up lowers x (tilts the camera up) and raises the elevation slider by 0.025 per
             // frame, so the two keep moving together.
             GameBRIMENIX.Instance.inGameGUIMgr.elevationSlider.sliderValue += 0.025f;
+            GameBRIMENIX.Instance.DiscElevationAngle = GameBRIMENIX.Instance.inGameGUIMgr.elevationSlider.sliderValue;
             Vector3 tempAngles = transform.localEulerAngles;
             setCameraLimits(tempAngles);
             BRIMENIXUtil.updateTargetArrow();
@@ -89,6 +90,7 @@ public class StickLook : MonoBehaviour
             updateTrailPath();
             BRIMENIXUtil.setCursorTargetPosition();
             GameBRIMENIX.Instance.inGameGUIMgr.elevationSlider.sliderValue -= 0.025f;
+            GameBRIMENIX.Instance.DiscElevationAngle = GameBRIMENIX.Instance.inGameGUIMgr.elevationSlider.sliderValue;
             Vector3 tempAngles = transform.localEulerAngles;
             setCameraLimits(tempAngles);
             BRIMENIXUtil.updateTargetArrow();

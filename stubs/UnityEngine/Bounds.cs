@@ -1,0 +1,14 @@
+// Stand-in for the engine (UnityEngine): an axis-aligned box given by centre and size. Not the engine itself.
+namespace UnityEngine
+{
+	public struct Bounds
+	{
+		public Vector3 center, size;
+
+		public Bounds(Vector3 center, Vector3 size)
+		{
+			this.center = center;
+			this.size = size;
+		}
+	}
+}

@@ -1,0 +1,12 @@
+// Stand-in for the engine (UnityEngine): log messages, written to the console. Not the engine itself.
+using System;
+
+namespace UnityEngine
+{
+	public static class Debug
+	{
+		public static void Log(object message) => Console.WriteLine(message);
+		public static void LogWarning(object message) => Console.Error.WriteLine("Warning: " + message);
+		public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
+	}
+}
