@@ -7,7 +7,8 @@ public class FrisbeePhysics : MonoBehaviour
 
     public void init()
     {
-
+        // Each throw takes the wind band from its own distance to the basket.
+        Start();
     }
 
     public double getMass()

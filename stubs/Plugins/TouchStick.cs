@@ -24,7 +24,7 @@ public class TouchStick
 	public void Release()
 	{
 		pressed = false;
-		vec = new Vector2(0f, 0f);
+		vec = Vector2.zero;
 		releaseFrame = Time.frameCount;
 	}
 
@@ -46,7 +46,7 @@ public class TouchStick
 
 	public float GetTilt()
 	{
-		return Mathf.Clamp01(Mathf.Sqrt(vec.x * vec.x + vec.y * vec.y));
+		return Mathf.Clamp01(vec.magnitude);
 	}
 
 	/// <summary>Degrees clockwise from up, -180..180.</summary>

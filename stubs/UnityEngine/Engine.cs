@@ -54,7 +54,7 @@ namespace UnityEngine
 			return true;
 		}
 
-		/// <summary>Destroys every live object and clears coroutines, invokes, time and PlayerPrefs.</summary>
+		/// <summary>Destroys every live object and clears coroutines, invokes and time, as a new scene starts.</summary>
 		public static void Reset()
 		{
 			foreach (GameObject o in objects.ToArray())
@@ -67,7 +67,6 @@ namespace UnityEngine
 			Time.frameCount = 0;
 			Time.time = 0;
 			Time.timeScale = 1;
-			PlayerPrefs.DeleteAll();
 		}
 
 		static void StartPending() => Each<MonoBehaviour>(mb =>
