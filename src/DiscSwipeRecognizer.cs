@@ -107,6 +107,7 @@ public class DiscSwipeRecognizer : MonoBehaviour {
 			this.deltaPosition = vector3 - base.transform.position;
 			this.START_MAG = base.transform.position;
 			this.CURRENT_MAG = base.transform.position.z;
+			this.magnitudeDisc = 0f;
 
 		}
 	}

@@ -59,6 +59,7 @@ public class StickLook : MonoBehaviour
 		{
             // Left and right change yaw without setCameraLimits, since only pitch is limited.
             transform.localEulerAngles = transform.localEulerAngles - new Vector3(0, 0.65f, 0);
+            BRIMENIXUtil.setCursorTargetPosition();
             BRIMENIXUtil.updateTargetArrow();
             updateTrailPath();
 		}
@@ -66,6 +67,7 @@ public class StickLook : MonoBehaviour
 		if ( cInput.GetKey( "Right" ) ) 
 		{
             transform.localEulerAngles = transform.localEulerAngles + new Vector3(0, 0.65f, 0);
+            BRIMENIXUtil.setCursorTargetPosition();
             BRIMENIXUtil.updateTargetArrow();
             updateTrailPath();
 		}
