@@ -104,10 +104,13 @@ public class AimThrowFlightTests
 	public void ShortForwardSwipePutsTheDiscBackWithoutAThrow()
 	{
 		GameScene s = Scenes.Game();
+		// After a full throw has landed, a short push counts on its own.
+		Host.SwipeForward();
+		Host.RunUntil(s, () => GameBRIMENIX.Instance.discReadyOnTeapad, 30f);
 
 		EasyTouch.Swipe(s.Disc, EasyTouch.SwipeDirection.Up, 3);
 
-		Assert.Equal(0, GameBRIMENIX.Instance.throwCount);
+		Assert.Equal(1, GameBRIMENIX.Instance.throwCount);
 		Assert.False(GameBRIMENIX.Instance.DiscInAir);
 		Near(discRest, s.Disc.transform.localPosition, 5);
 		Assert.True(s.Disc.rigidbody.isKinematic);
@@ -168,10 +171,9 @@ public class AimThrowFlightTests
 	[Fact]
 	public void WindAndTiltPushTheThrownDiscSideways()
 	{
-		Scenes.Clear();
-		GameScene s = GameScene.Build(1, Scenes.Player, Scenes.TagUrl);
+		GameScene s = Scenes.Game();
+		// Moved after the scene started: the throw itself must take the near band.
 		s.Baskets[1].transform.position = new Vector3(0, 0, 25);
-		Engine.Step();
 		GameBRIMENIX game = GameBRIMENIX.Instance;
 		game.WindSpeed = 10;
 		game.discTiltCount = -2;
