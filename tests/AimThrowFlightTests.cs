@@ -165,6 +165,34 @@ public class AimThrowFlightTests
 	}
 
 	/// <summary>
+	/// Putting within 30 scaled (9.4 units from the rig, 2.5 above the ground) or with POWER_PUTT:
+	/// a putt's reach of 9; further out the disc's own reach comes back.
+	/// </summary>
+	[Theory]
+	[InlineData(9f, false, true, 9)]
+	[InlineData(9.2f, false, false, 100)]
+	[InlineData(20f, true, true, 9)]
+	public void PuttingTakesOverNearTheBasket(float away, bool powerPutt, bool putter, int reach)
+	{
+		GameScene s = Scenes.Game();
+		GameBRIMENIX game = GameBRIMENIX.Instance;
+		Vector3 basket = s.Baskets[1].transform.position;
+		game.LOCALDiscLandPosition = basket + new Vector3(0, 2.5f, -3f);
+		s.Tournament.goToNextPositionActivePlayer();
+		Assert.True(game.MODE_PUTTER);
+
+		game.POWER_PUTT = powerPutt;
+		game.LOCALDiscLandPosition = basket + new Vector3(0, 2.5f, -away);
+		s.Tournament.goToNextPositionActivePlayer();
+
+		Assert.Equal(putter, game.MODE_PUTTER);
+		Assert.Equal(reach, game.currentDiscMaxDistance);
+		Vector3 ahead = s.CrossTarget.transform.position - s.Disc.transform.position;
+		ahead.y = 0;
+		Assert.Equal(reach * game.powerSliderVal, ahead.magnitude, 2);
+	}
+
+	/// <summary>
 	/// A basket 25 ahead (80 scaled) takes the near wind band, WindSpeed/10; with tilt -2 the disc
 	/// is pushed along its right by -1 - 6 = -7 each step: over 10 steps -7 / 0.175 x 0.2 = -8.
 	/// </summary>
