@@ -61,6 +61,30 @@ public class AimThrowFlightTests
 		Near((target - s.DirectionMarker.transform.position).normalized, s.DirectionMarker.transform.forward, 3);
 	}
 
+	/// <summary>
+	/// The stick turns and pitches the view by 0.65 a frame per unit of its axes; letting it go
+	/// respawns the trail preview, which freezes after trailPathTime.
+	/// </summary>
+	[Fact]
+	public void StickLooksAroundAndItsReleaseFreezesTheTrail()
+	{
+		GameScene s = Scenes.Game();
+		TouchStick stick = s.Stick.GetStick(StickLook.STICK_STICK);
+
+		stick.Press(new Vector2(1f, 0.5f));
+		Engine.RunFrames(10);
+		stick.Release();
+		Engine.Step();
+
+		Vector3 angles = s.CameraAimer.transform.localEulerAngles;
+		Assert.Equal(6.5f, Signed(angles.y), 3);
+		Assert.Equal(3.25f, Signed(angles.x), 3);
+		GameObject trail = GameBRIMENIX.Instance.TrailPath;
+		Assert.False(trail.rigidbody.isKinematic);
+		Engine.RunSeconds(GameBRIMENIX.Instance.trailPathTime + 0.1f);
+		Assert.True(trail.rigidbody.isKinematic);
+	}
+
 	[Fact]
 	public void TurningWithTheKeysTurnsTheThrow()
 	{
