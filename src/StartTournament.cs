@@ -169,8 +169,7 @@ public class StartTournament : MonoBehaviour
 	{
 		yield return new WaitForSeconds(seconds);
 		GameBRIMENIX game = GameBRIMENIX.Instance;
-		game.sTeepadID = "teepad" + game.TeepadIndex;
-		game.DiscBasket = GameObject.Find("diskBasket" + game.TeepadIndex);
+		SetHole(game.TeepadIndex);
 		game.currentPlayerState = BRIMENIXConstants.Instance.STATE_START_THROW;
 		BRIMENIXMultiplayer.ManageMultiplayerSTATES();
 	}
