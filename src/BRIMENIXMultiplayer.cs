@@ -460,9 +460,9 @@ public class BRIMENIXMultiplayer{
 				{
 
                     BRIMENIXConstants.Instance.OutgoingMessage[GameBRIMENIX.Instance.participantIDs[x]][BRIMENIXConstants.DISTANCE_TO_BASKET].AsFloat = distanceToBasket;
-					// Written with the current culture, but SelectNextPlayer parses with the
-					// invariant culture. The clients' reset uses the literal "100.0".
-					BRIMENIXConstants.Instance.BRIMENIXPlayerInfo[GameBRIMENIX.Instance.participantIDs[x]][3] = distanceToBasket.ToString();
+					// Written with the invariant culture, as SelectNextPlayer parses it. The clients'
+					// reset uses the literal "100.0".
+					BRIMENIXConstants.Instance.BRIMENIXPlayerInfo[GameBRIMENIX.Instance.participantIDs[x]][3] = distanceToBasket.ToString(CultureInfo.InvariantCulture);
 					BRIMENIXConstants.Instance.BRIMENIXPlayerInfo[GameBRIMENIX.Instance.participantIDs[x]][2] = 0.ToString();//reset new throw count
 				}
 				

@@ -101,7 +101,7 @@ public class DiscSwipeRecognizer : MonoBehaviour {
 	{
 		if (gesture.pickedObject == base.gameObject) {
 
-			this.fingerIndexDRAG = this.fingerIndexDISCMODE;
+			this.fingerIndexDRAG = gesture.fingerIndex;
 			this.currentSwipeDirection = FingerSwipeDirection.NONE;
 			Vector3 vector3 = gesture.GetTouchToWorldPoint(gesture.pickedObject.transform.position);
 			this.deltaPosition = vector3 - base.transform.position;

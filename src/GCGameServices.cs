@@ -80,9 +80,13 @@ public class GCGameServices:MonoBehaviour
 			{
 				errorCode = 1;
 			} 
-			else if (!System.Int32.TryParse(result, out GameBRIMENIX.Instance.tagNumber))
+			else if (!System.Int32.TryParse(result, out int tag))
 			{
 				errorCode = 2;
+			}
+			else
+			{
+				GameBRIMENIX.Instance.tagNumber = tag;
 			}
 		}
 		

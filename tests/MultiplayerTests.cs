@@ -136,14 +136,21 @@ public class MultiplayerTests
 	[Fact]
 	public void RealTime_BothHoledOutResetsTheHoleAndTheFewestThrowsStartTheNext()
 	{
-		// The other player is first in the room, so the host waits.
+		// The other player is first in the room, so the host waits. The host's locale writes
+		// decimals with a comma.
 		GameScene s = Room(2, "p1", "p1", "p2", "p1");
 		Engine.Step();
 		Assert.False(G.discReadyOnTeapad);
 		Receive(s, Msg("basketover", "p2", "p2", 0, 0, 3, 3));
 		Assert.True(G.discReadyOnTeapad);
 		Ace(s);
-		Engine.RunSeconds(3.1f);
+		var culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+		try { Engine.RunSeconds(3.1f); }
+		finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+		float tee = C.OutgoingMessage["p2"][BRIMENIXConstants.DISTANCE_TO_BASKET].AsFloat;
+		Assert.NotEqual(0, tee % 1);
+		Assert.Equal(tee, float.Parse(C.BRIMENIXPlayerInfo["p2"][3], System.Globalization.NumberFormatInfo.InvariantInfo));
 
 		JSONNode reset = Sent(s, out string to);
 		Assert.Null(to);
