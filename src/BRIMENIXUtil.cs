@@ -273,10 +273,7 @@ public static class BRIMENIXUtil
 		disc.localRotation = Quaternion.identity;
 		discModel().localRotation = Quaternion.identity;
 		game.currentDisc.GetComponent<discStat>().PhysicsEnabled = false;
-		Rigidbody body = game.currentDisc.rigidbody;
-		body.velocity = Vector3.zero;
-		body.angularVelocity = Vector3.zero;
-		body.isKinematic = true;
+		putDiscToSleep(disc);
 
 		game.discTiltCount = 0;
 		if(game.inGameGUIMgr != null)
