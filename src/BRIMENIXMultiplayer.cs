@@ -435,11 +435,11 @@ public class BRIMENIXMultiplayer{
 		else
 		{
             GameBRIMENIX.Instance.hostPlayerIDIndex = 0;
-            // Despite the name this is the host's hole index. The hole resets while index + 1 <=
-            // END_HOLE. Otherwise the game is over.
-            int throwCount = GameBRIMENIX.Instance.hostTeepadIndex;
+            // The hole resets while the host's hole index + 1 <= END_HOLE. Otherwise the game is
+            // over.
+            int holeIndex = GameBRIMENIX.Instance.hostTeepadIndex;
 			
-			if(( throwCount + 1) <= GameBRIMENIX.Instance.END_HOLE)
+			if(( holeIndex + 1) <= GameBRIMENIX.Instance.END_HOLE)
 			{
 				// RESETHOLE is sent before the host's own counters change, so clients get the hole
 				// index from before the increment.
@@ -449,8 +449,8 @@ public class BRIMENIXMultiplayer{
                 // RESET TEEPAD INDEX
                 // RESET THROW COUNT 
 
-                throwCount++;
-				GameBRIMENIX.Instance.hostTeepadIndex = throwCount;
+                holeIndex++;
+				GameBRIMENIX.Instance.hostTeepadIndex = holeIndex;
 				GameBRIMENIX.Instance.throwCount = 0;
 
                 // reset all players state
