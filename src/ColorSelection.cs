@@ -28,8 +28,8 @@ public class ColorSelection : MonoBehaviour {
            discColors[count] = ((BRIMENIXConstants.Instance).DiscProfileData[(BRIMENIXConstants.Instance).discTextureIndex[count]])[10];
          }
          PlayerPrefsX.SetStringArray(BRIMENIXConstants.PREF_DISCCOLOR, discColors);
-         GameObject goGo = GameObject.Find((GameBRIMENIX.Instance).currentDiscSelected).transform.FindChild("discTexture").gameObject;
-       	 goGo.GetComponent<UITexture>().color = BRIMENIXUtil.HexToColor((BRIMENIXConstants.DiscColors)[index]);
+         GameObject discTexture = GameObject.Find((GameBRIMENIX.Instance).currentDiscSelected).transform.FindChild("discTexture").gameObject;
+       	 discTexture.GetComponent<UITexture>().color = BRIMENIXUtil.HexToColor((BRIMENIXConstants.DiscColors)[index]);
         }
         catch (System.Exception e)
         {

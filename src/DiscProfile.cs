@@ -31,9 +31,9 @@ public class DiscProfile : MonoBehaviour {
 	private void Start() {
 		// The menu manager exists only in the menu scene. Elsewhere the shared reference is set to
 		// null, and Update checks for that.
-		GameObject gameObject = GameObject.Find ("mainMenuGUIMgr");
+		GameObject menuObject = GameObject.Find ("mainMenuGUIMgr");
 
-		if (gameObject != null) {
+		if (menuObject != null) {
 			GameBRIMENIX.Instance.mainMenuGUIMgr = GameObject.Find ("mainMenuGUIMgr").GetComponent<mainMenuGUIManager> ();
 		} else {
 			GameBRIMENIX.Instance.mainMenuGUIMgr=null;

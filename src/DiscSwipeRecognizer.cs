@@ -103,8 +103,8 @@ public class DiscSwipeRecognizer : MonoBehaviour {
 
 			this.fingerIndexDRAG = gesture.fingerIndex;
 			this.currentSwipeDirection = FingerSwipeDirection.NONE;
-			Vector3 vector3 = gesture.GetTouchToWorldPoint(gesture.pickedObject.transform.position);
-			this.deltaPosition = vector3 - base.transform.position;
+			Vector3 touchPoint = gesture.GetTouchToWorldPoint(gesture.pickedObject.transform.position);
+			this.deltaPosition = touchPoint - base.transform.position;
 			this.START_MAG = base.transform.position;
 			this.CURRENT_MAG = base.transform.position.z;
 			this.magnitudeDisc = 0f;
@@ -241,10 +241,10 @@ public class DiscSwipeRecognizer : MonoBehaviour {
         // Unparent the camera aimer and the disc so they no longer move with the tee setup.
         GameBRIMENIX.Instance.CameraAimer.transform.parent = null;
         GameBRIMENIX.Instance.currentDisc.transform.parent = null;
-        BoxCollider component = GameBRIMENIX.Instance.currentDisc.collider as BoxCollider;
-        if (component != null) {
+        BoxCollider discCollider = GameBRIMENIX.Instance.currentDisc.collider as BoxCollider;
+        if (discCollider != null) {
             // Only the collider height changes, to 0.05; width and depth are kept.
-            component.size = new Vector3(component.size.x, 0.05f, component.size.z);
+            discCollider.size = new Vector3(discCollider.size.x, 0.05f, discCollider.size.z);
         }
 
         GameBRIMENIX.Instance.inGameGUIMgr.KGFMap.SetActiveRecursively(false);

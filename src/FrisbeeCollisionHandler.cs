@@ -55,9 +55,9 @@ public class FrisbeeCollisionHandler : MonoBehaviour
 
 
                     // A sound setting of 1 means on, and a missing setting counts as 1.
-                    int retVal = PlayerPrefs.GetInt(BRIMENIXConstants.PREF_SOUND, 1);
+                    int soundFlag = PlayerPrefs.GetInt(BRIMENIXConstants.PREF_SOUND, 1);
 							
-							if(retVal==1){
+							if(soundFlag==1){
 						      	this.audio.PlayOneShot(woodSound);
 							}
 
