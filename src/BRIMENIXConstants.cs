@@ -195,7 +195,7 @@ public class BRIMENIXConstants {
     /// Smaller than MAX_DISCINBAG (25); this one is per instance and can be changed at run time.
     /// </summary>
     public int ALLOWED_DISC_IN_SELECTED_BAG = 5;
-    public int MAX_DISCINDTORAGE = 50;
+    public int MAX_DISCINSTORAGE = 50;
 
     /// <summary>
     /// Each number is a position inside the string arrays stored in DiscProfileData, so it must

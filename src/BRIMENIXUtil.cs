@@ -73,7 +73,7 @@ public static class BRIMENIXUtil
 	/// <summary>
 	/// Stops the landed disc where it lies; it stays dynamic, so a push wakes it again.
 	/// </summary>
-	public static void VeclocityBreaks(Rigidbody body)
+	public static void VelocityBrakes(Rigidbody body)
 	{
 		body.velocity = Vector3.zero;
 		body.angularVelocity = Vector3.zero;

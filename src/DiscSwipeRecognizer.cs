@@ -191,11 +191,11 @@ public class DiscSwipeRecognizer : MonoBehaviour {
 
         // Restart the timer so that only the most recent swipe's trail preview is frozen after
         // trailPathTime.
-        StopCoroutine("HaultTrail");
+        StopCoroutine("HaltTrail");
         BRIMENIXUtil.TrailpathRespawn();
 
         if(GameBRIMENIX.Instance.TrailPath!=null)
-            StartCoroutine("HaultTrail");
+            StartCoroutine("HaltTrail");
 	}
 
 	private void hookDiscRight()
@@ -213,11 +213,11 @@ public class DiscSwipeRecognizer : MonoBehaviour {
             discTransform.RotateAroundLocal(Vector3.forward, -0.09f);
 
 
-        StopCoroutine("HaultTrail");
+        StopCoroutine("HaltTrail");
         BRIMENIXUtil.TrailpathRespawn();
 
         if (GameBRIMENIX.Instance.TrailPath != null)
-            StartCoroutine("HaultTrail");
+            StartCoroutine("HaltTrail");
 	}
 
     public void throwTheDisc()
@@ -267,7 +267,7 @@ public class DiscSwipeRecognizer : MonoBehaviour {
         GameBRIMENIX.Instance.discReadyOnTeapad = false;
     }
 
-    IEnumerator HaultTrail()
+    IEnumerator HaltTrail()
     {
         yield return new WaitForSeconds(GameBRIMENIX.Instance.trailPathTime);
 

@@ -51,7 +51,7 @@ public class FrisbeeCollisionHandler : MonoBehaviour
 
                     isGroundColliderEnabled = false;
 
-                    BRIMENIXUtil.VeclocityBreaks(this.rigidbody);
+                    BRIMENIXUtil.VelocityBrakes(this.rigidbody);
 
 
                     // A sound setting of 1 means on, and a missing setting counts as 1.

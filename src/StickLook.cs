@@ -46,11 +46,11 @@ public class StickLook : MonoBehaviour
 			}
 			else if( stickS.JustReleased())
 			{				
-				StopCoroutine("HaultTrail");
+				StopCoroutine("HaltTrail");
 	            BRIMENIXUtil.TrailpathRespawn();
 	            if (GameBRIMENIX.Instance.TrailPath != null)
 	            {
-	                StartCoroutine("HaultTrail");
+	                StartCoroutine("HaltTrail");
 	            } 
 			}
 		}
@@ -179,12 +179,12 @@ public class StickLook : MonoBehaviour
     {
         // Stopping first means repeated changes keep restarting the delay; the path only freezes
         // after input has been idle for trailPathTime.
-        StopCoroutine("HaultTrail");
+        StopCoroutine("HaltTrail");
 
         BRIMENIXUtil.TrailpathRespawn();
         if (GameBRIMENIX.Instance.TrailPath != null)
         {
-            StartCoroutine("HaultTrail");
+            StartCoroutine("HaltTrail");
         }
   
     }
@@ -206,7 +206,7 @@ public class StickLook : MonoBehaviour
         setCameraLimits(tempAngles);
     }
 	
-	 IEnumerator HaultTrail()
+	 IEnumerator HaltTrail()
     {
         // The trail may be destroyed or respawned during the wait, so it is checked again
         // afterwards.
