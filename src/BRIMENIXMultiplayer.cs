@@ -183,7 +183,7 @@ public class BRIMENIXMultiplayer{
 		BRIMENIXConstants.Instance.OutgoingMessage[BRIMENIXConstants.DISC][BRIMENIXConstants.THROW_DISC].AsBool = false;
 		BRIMENIXConstants.Instance.OutgoingMessage[BRIMENIXConstants.DISC][BRIMENIXConstants.VELOCITY].AsFloat = GameBRIMENIX.Instance.DiscVelocity ;
 		BRIMENIXConstants.Instance.OutgoingMessage[BRIMENIXConstants.DISC][BRIMENIXConstants.TILT_COUNT].AsFloat = GameBRIMENIX.Instance.discTiltCount;
-		BRIMENIXConstants.Instance.OutgoingMessage[BRIMENIXConstants.DISC][BRIMENIXConstants.ELEVATION_ANGLE].AsFloat = 0.55f;
+		BRIMENIXConstants.Instance.OutgoingMessage[BRIMENIXConstants.DISC][BRIMENIXConstants.ELEVATION_ANGLE].AsFloat = GameBRIMENIX.DEFAULT_ELEVATION;
 		BRIMENIXConstants.Instance.OutgoingMessage[BRIMENIXConstants.DISC][BRIMENIXConstants.PUTT].AsBool = GameBRIMENIX.Instance.POWER_PUTT;
 		
 		BRIMENIXConstants.Instance.OutgoingMessage[BRIMENIXConstants.UPDATE][BRIMENIXConstants.ID] = BRIMENIXConstants.Instance.NAN;

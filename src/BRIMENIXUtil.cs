@@ -23,8 +23,8 @@ public static class BRIMENIXUtil
 	public static Dictionary<TagType, string> Tags = new Dictionary<TagType, string>();
 	public static Dictionary<DirectionType, string> Direction = new Dictionary<DirectionType, string>();
 
-	// Where the disc rests in the camera aimer, as DiscSwipeRecognizer puts it back.
-	static readonly Vector3 DiscRestPosition = new Vector3(0f, -0.095f, 0.325f);
+	// Where the disc rests in the camera aimer; DiscSwipeRecognizer puts it back there too.
+	public static readonly Vector3 DiscRestPosition = new Vector3(0f, -0.095f, 0.325f);
 
 	public static void AddTag(TagType type, string tag)
 	{

@@ -52,7 +52,7 @@ public class DiscSwipeRecognizer : MonoBehaviour {
 	{
         Debug.Log("OnEnabled called");
 
-		this.START_DISC_POSITION = new Vector3(0f, -0.095f, 0.325f);
+		this.START_DISC_POSITION = BRIMENIXUtil.DiscRestPosition;
 
 		// Handlers are removed again in both OnDisable and OnDestroy, so re-enabling never doubles
 		// them. Removing a handler that is absent does nothing.

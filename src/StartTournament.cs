@@ -114,8 +114,8 @@ public class StartTournament : MonoBehaviour
 	{
 		GameBRIMENIX game = GameBRIMENIX.Instance;
 		game.TeepadIndex = index;
-		game.sTeepadID = "teepad" + index;
-		game.DiscBasket = GameObject.Find("diskBasket" + index);
+		game.sTeepadID = BRIMENIXConstants.TEEPAD + index;
+		game.DiscBasket = GameObject.Find(BRIMENIXConstants.BASKET + index);
 		Vector3 teepad = GameObject.Find(game.sTeepadID).transform.position;
 		game.LOCALDiscLandPosition = new Vector3(teepad.x, teepad.y + BRIMENIXConstants.SafeLandingOffset.y, teepad.z);
 	}
@@ -126,7 +126,7 @@ public class StartTournament : MonoBehaviour
 	public void goToNextPositionActivePlayer()
 	{
 		GameBRIMENIX game = GameBRIMENIX.Instance;
-		game.DiscBasket = GameObject.Find("diskBasket" + game.TeepadIndex);
+		game.DiscBasket = GameObject.Find(BRIMENIXConstants.BASKET + game.TeepadIndex);
 		BRIMENIXUtil.resetNinjaSpawn();
 		Transform rig = GameObject.Find("ninjaSpawn").transform;
 		rig.position = game.LOCALDiscLandPosition;

@@ -103,7 +103,7 @@ public class StickLook : MonoBehaviour
 	        Camera mainCamera = GameBRIMENIX.Instance.inGameGUIMgr.getMainCamera();
 	        // mainCamera is read before the null test on inGameGUIMgr, so that test does not
 	        // protect the call on the line above.
-	        if (mainCamera.fov == 45f  
+	        if (mainCamera.fov == BRIMENIXConstants.FOVDefault  
 	            && GameBRIMENIX.Instance.inGameGUIMgr != null
 	            && !GameBRIMENIX.Instance.DiscInAir 
 	            && GameBRIMENIX.Instance.discReadyOnTeapad 
