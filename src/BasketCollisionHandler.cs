@@ -60,8 +60,6 @@ public class BasketCollisionHandler : MonoBehaviour {
 			(GameBRIMENIX.Instance).previousDisc = other.collider.gameObject;
 			other.collider.gameObject.rigidbody.constraints = RigidbodyConstraints.None;
 			
-			int throwDiffPar = int.Parse((BRIMENIXConstants.Instance).BRIMENIXPlayerInfo[((GameBRIMENIX.Instance).sActivePlayerID)][2]);
-			
 			GameObject.Find("stars").transform.position = GameBRIMENIX.Instance.DiscBasket.transform.FindChild("Spokes").position;
 			// The stars burst only when the hole took 20 throws or fewer.
 			if((GameBRIMENIX.Instance).throwCount <= 20)

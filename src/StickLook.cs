@@ -29,12 +29,6 @@ public class StickLook : MonoBehaviour
 			
 			if( stickS.Pressed())
 			{				
-				Vector2 v2 = stickS.GetVec();
-				float tilt = stickS.GetTilt();
-				float angle = stickS.GetAngle();
-				TouchStick.StickDir dir = stickS.GetDigitalDir( true);
-				Vector3 v3d = stickS.GetVec3d( false, 0F);
-				
 				float xAxis = CFInput.GetAxis("Horizontal");
 				float yAxis = CFInput.GetAxis("Vertical");
 				
@@ -192,9 +186,6 @@ public class StickLook : MonoBehaviour
 		
 	private void CameraLookAround(float angH, float angV)
     {
-        // k is built but never read; only tempAngles decides the new rotation.
-        Quaternion k = Quaternion.Euler(new Vector3(this.verticalrotation, angH, 0));
-
         Vector3 tempAngles = transform.localEulerAngles;
 
         // Stick axes are scaled by the same 0.65 per frame that the arrow keys use, with vertical
