@@ -3,7 +3,7 @@ using Xunit;
 
 /// <summary>
 /// Aiming with the keys, throwing by swipe or key, the disc's flight forces, the lift and drag
-/// model and the culling bounds (jobs 1, 2, 3, 14, 15), with the tilt and camera limits.
+/// model and the culling bounds, with the tilt and camera limits.
 /// </summary>
 public class AimThrowFlightTests
 {

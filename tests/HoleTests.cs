@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 4 (landing), 5 (basket) and 13 (fly-through), and the rules they rest on.
+/// The landing, the basket and the fly-through, and the rules they rest on.
 /// </summary>
 public class HoleTests
 {

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The menu's jobs: a disc's preview and the in-game switch, colours, bags and the saved prefs.
+/// The menu: a disc's preview and the in-game switch, colours, bags and the saved prefs.
 /// </summary>
 public class MenuTests
 {

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 10 (real-time match) and 11 (turn-based match), and the next-player rules they rest on.
+/// The real-time and the turn-based match, and the next-player rules they rest on.
 /// </summary>
 public class MultiplayerTests
 {
