@@ -143,8 +143,8 @@ public class BRIMENIXTurnBasedMultiplayer
 		}
 
         // set growing game state from BRIMENIXConstants.
-		string adJSONStr = decodeData(match.getData());
-        JSONNode jsonNode = JSONNode.LoadFromBase64(adJSONStr);
+		string base64State = decodeData(match.getData());
+        JSONNode jsonNode = JSONNode.LoadFromBase64(base64State);
         SetTurnBasedMatchState(jsonNode);
 
         // Returns this participant's first unplayed hole, or 0 when all holes are played.

@@ -7,7 +7,7 @@ public class GameBRIMENIX
 	/// Created eagerly on first use of the type; the private constructor means this is the only
 	/// instance, so Instance is never null in practice.
 	/// </summary>
-	static GameBRIMENIX brimenixGameObject=new GameBRIMENIX();
+	static GameBRIMENIX brimenixGame=new GameBRIMENIX();
 	public static Dictionary<string, Vector3> BasketPositions=new Dictionary<string, Vector3>();
 	public static bool CloudDataLoad_COMPLETE=false;
 
@@ -356,12 +356,12 @@ public class GameBRIMENIX
 	{
 		get {                
 
-			if(brimenixGameObject==null)
+			if(brimenixGame==null)
 			{
 				Debug.LogError("Returning Instance from Game. It is NULL.");
 			}
 			 
-			return brimenixGameObject;
+			return brimenixGame;
 		}
 	}
 	
