@@ -165,8 +165,8 @@ public class BasketCollisionHandler : MonoBehaviour {
 	/// </summary>
 	private void showBasketLandGFXWatch()
 	{		
-		int throwDiffPar = int.Parse((BRIMENIXConstants.Instance).BRIMENIXPlayerInfo[((GameBRIMENIX.Instance).sActivePlayerID)][2]);
-    	if(throwDiffPar == 1)
+		int activeThrowCount = int.Parse((BRIMENIXConstants.Instance).BRIMENIXPlayerInfo[((GameBRIMENIX.Instance).sActivePlayerID)][2]);
+    	if(activeThrowCount == 1)
 	  	{	  					
 			(GameBRIMENIX.Instance).inGameGUIMgr.basketTXT.GetComponent<UILabel>().text = "ACE";
 			(GameBRIMENIX.Instance).inGameGUIMgr.basketTXT.GetComponent<TweenScale>().Reset();
@@ -174,7 +174,7 @@ public class BasketCollisionHandler : MonoBehaviour {
 			(GameBRIMENIX.Instance).inGameGUIMgr.basketTXT.active = true;
 			playAudioCrowdApplause();
 		}
-   		if(throwDiffPar == 2)
+   		if(activeThrowCount == 2)
 	  	{  				
 			(GameBRIMENIX.Instance).inGameGUIMgr.basketTXT.GetComponent<UILabel>().text = "BIRDIE";
 			(GameBRIMENIX.Instance).inGameGUIMgr.basketTXT.GetComponent<TweenScale>().Reset();
@@ -182,23 +182,23 @@ public class BasketCollisionHandler : MonoBehaviour {
 			(GameBRIMENIX.Instance).inGameGUIMgr.basketTXT.active = true;
 			playAudioCrowdApplause();
 		}
-   		if(throwDiffPar == 3)
+   		if(activeThrowCount == 3)
 	  	{  			
 			(GameBRIMENIX.Instance).inGameGUIMgr.basketTXT.GetComponent<UILabel>().text = "PAR";
 			(GameBRIMENIX.Instance).inGameGUIMgr.basketTXT.GetComponent<TweenScale>().Reset();
 			(GameBRIMENIX.Instance).inGameGUIMgr.basketTXT.GetComponent<TweenScale>().Play(true);
 			(GameBRIMENIX.Instance).inGameGUIMgr.basketTXT.active = true;	
 		}
-   		if(throwDiffPar == 4)
+   		if(activeThrowCount == 4)
 	  	{  				
 			(GameBRIMENIX.Instance).inGameGUIMgr.basketTXT.GetComponent<UILabel>().text = "BOGEY";
 			(GameBRIMENIX.Instance).inGameGUIMgr.basketTXT.GetComponent<TweenScale>().Reset();
 			(GameBRIMENIX.Instance).inGameGUIMgr.basketTXT.GetComponent<TweenScale>().Play(true);
 			(GameBRIMENIX.Instance).inGameGUIMgr.basketTXT.active = true;
 		}	
-		if(throwDiffPar > 4)
+		if(activeThrowCount > 4)
 	  	{  					
-			(GameBRIMENIX.Instance).inGameGUIMgr.basketTXT.GetComponent<UILabel>().text =  (throwDiffPar-3) + "xBOGEY";
+			(GameBRIMENIX.Instance).inGameGUIMgr.basketTXT.GetComponent<UILabel>().text =  (activeThrowCount-3) + "xBOGEY";
 			(GameBRIMENIX.Instance).inGameGUIMgr.basketTXT.GetComponent<TweenScale>().Reset();
 			(GameBRIMENIX.Instance).inGameGUIMgr.basketTXT.GetComponent<TweenScale>().Play(true);
 			(GameBRIMENIX.Instance).inGameGUIMgr.basketTXT.active = true;
