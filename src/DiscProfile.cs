@@ -34,7 +34,7 @@ public class DiscProfile : MonoBehaviour {
 		GameObject menuObject = GameObject.Find ("mainMenuGUIMgr");
 
 		if (menuObject != null) {
-			GameBRIMENIX.Instance.mainMenuGUIMgr = GameObject.Find ("mainMenuGUIMgr").GetComponent<mainMenuGUIManager> ();
+			GameBRIMENIX.Instance.mainMenuGUIMgr = menuObject.GetComponent<mainMenuGUIManager> ();
 		} else {
 			GameBRIMENIX.Instance.mainMenuGUIMgr=null;
 		}
