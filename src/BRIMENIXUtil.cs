@@ -256,6 +256,12 @@ public static class BRIMENIXUtil
 		return Vector3.Distance(teepad, basket) * 3.2f;
 	}
 
+	// From a place to the hole's basket, on the same x3.2 scale as DistanceToBasket.
+	public static float GetDistanceToBasket(Vector3 from)
+	{
+		return Vector3.Distance(from, GameBRIMENIX.Instance.DiscBasket.transform.position) * 3.2f;
+	}
+
 	/// <summary>
 	/// The camera aimer back under "ninjaSpawn" and the current disc back in it, at rest and level.
 	/// </summary>

@@ -138,7 +138,7 @@ public class StartTournament : MonoBehaviour
 		game.discOutOfBounds = false;
 		game.currentDisc.GetComponent<FrisbeeCollisionHandler>().isGroundColliderEnabled = true;
 		game.discReadyOnTeapad = true;
-		game.DistanceToBasket = Vector3.Distance(rig.position, game.DiscBasket.transform.position) * 3.2f;
+		game.DistanceToBasket = BRIMENIXUtil.GetDistanceToBasket(rig.position);
 
 		BRIMENIXUtil.SetPuttingChanges();
 		BRIMENIXUtil.setCursorTargetPosition();

@@ -12,7 +12,7 @@ public class discStat : MonoBehaviour
 	{
 		if(PhysicsEnabled && GameBRIMENIX.Instance.currentDisc == gameObject && GameBRIMENIX.Instance.DiscBasket != null)
 		{
-			GameBRIMENIX.Instance.DistanceToBasket = Vector3.Distance(transform.position, GameBRIMENIX.Instance.DiscBasket.transform.position) * 3.2f;
+			GameBRIMENIX.Instance.DistanceToBasket = BRIMENIXUtil.GetDistanceToBasket(transform.position);
 		}
 	}
 }

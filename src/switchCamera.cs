@@ -27,7 +27,7 @@ public class switchCamera : MonoBehaviour
 
 		Vector3 landed = GameBRIMENIX.Instance.currentDisc.transform.position;
 		GameBRIMENIX.Instance.LOCALDiscLandPosition = new Vector3(landed.x, landed.y + BRIMENIXConstants.SafeLandingOffset.y, landed.z);
-		GameBRIMENIX.Instance.DistanceToBasket = Vector3.Distance(landed, GameBRIMENIX.Instance.DiscBasket.transform.position) * 3.2f;
+		GameBRIMENIX.Instance.DistanceToBasket = BRIMENIXUtil.GetDistanceToBasket(landed);
 
 		if(!GameBRIMENIX.Instance.MODE_SINGLEPLAYER && !GameBRIMENIX.Instance.MODE_TURNBASED)
 		{
